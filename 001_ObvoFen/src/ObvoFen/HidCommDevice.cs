@@ -173,7 +173,7 @@ namespace TORRELIO.Communication
                 loops = 0;
             }
             //cyklus cte offset v ramci jednoho registru
-            for (var i = loops; i < (numOfBytes/MaxNumOfBytes); i++)
+            for (var i = loops; i <= (numOfBytes/MaxNumOfBytes); i++)
             {
                 lock (_locker)
                 {
@@ -186,7 +186,7 @@ namespace TORRELIO.Communication
                     throw new Exception("Problém při čtení na adrese " + actAddress + " chyba je typu " + _answerData[2]);
                 }
                
-                _answerData.CopyTo(answer, actAddress - startAddress);
+                Array.Copy(_answerData, 3, answer, actAddress - startAddress, packetLength);
                 actAddress += packetLength;
                 packetLength = MaxNumOfBytes; // zalezi na velikosti paketu
             }
@@ -202,7 +202,6 @@ namespace TORRELIO.Communication
             var actAddress = startAddress;
             var numOfBytes = data.Length;
             var packetLength = (short) (numOfBytes%MaxNumOfBytes);
-            var rawData = new byte[packetLength];
             int loops;
             if (packetLength == 0)
             {
@@ -213,8 +212,9 @@ namespace TORRELIO.Communication
             {
                 loops = 0;
             }
-            for (var i = loops; i < (numOfBytes/MaxNumOfBytes); i++)
+            for (var i = loops; i <= (numOfBytes/MaxNumOfBytes); i++)
             {
+                var rawData = new byte[packetLength];
                 Array.ConstrainedCopy(data, actAddress - startAddress, rawData, 0, packetLength);
                 lock (_locker)
                 {

@@ -203,6 +203,7 @@ namespace TORRELIO.Communication
         private void Connection()
         {
             _mBmaster = new TcpLogic();
+            CommInterface = _mBmaster;
             _mBmaster.OnResponseData += MBmaster_OnResponseData;
             _mBmaster.OnException += MBmaster_OnException;
             _mBmaster.Connect(Ip, (ushort)Port);

@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Sockets;
+using TORRELIO.Communication;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Jobs 1 and 2: connect and disconnect, raw register blocks, over both transports.</summary>
+    public class CommTests
+    {
+        [Fact]
+        public void TcpConnectsAndDisconnects()
+        {
+            var device = Unit.Tcp();
+            Assert.IsType<TcpLogic>(device.CommInterface);
+            device.CloseCommunications();
+        }
+
+        [Fact]
+        public void TcpUnreachableUnitThrowsSocketExceptionAndReportsStatus()
+        {
+            var device = new TcpCommDevice("127.0.0.1", Unit.DeadPort());
+            var texts = new List<string>();
+            device.OnStatusTextComm += texts.Add;
+            Assert.Throws<SocketException>(() => device.OpenPort());
+            Assert.Single(texts);
+        }
+
+        [Fact]
+        public void HidConnectsAndDisconnectsWithStatusEvents()
+        {
+            var device = new HidCommDevice(System.IntPtr.Zero);
+            var states = new List<bool>();
+            device.OnStatusComm += states.Add;
+            Assert.True(device.OpenPort());
+            device.CloseCommunications();
+            Assert.Equal(new[] { true, false }, states);
+        }
+
+        private static byte[] Pattern(int count, int seed)
+        {
+            return Enumerable.Range(0, count).Select(i => (byte)(i * 7 + seed)).ToArray();
+        }
+
+        [Fact]
+        public void TcpRawBlocksRoundTrip()
+        {
+            var device = Unit.Tcp();
+            // under one packet (120 bytes), exactly one, several plus a rest
+            foreach (var (start, count) in new[] { (3000, 50), (3200, 120), (3400, 300) })
+            {
+                var data = Pattern(count, 3);
+                device.SetDataToUnit((short)start, data);
+                Assert.Equal(data, device.GetDataFromUnit((short)start, (short)count));
+            }
+        }
+
+        [Fact]
+        public void HidRawBlocksRoundTrip()
+        {
+            var device = Unit.Hid();
+            // under one packet (8 bytes), exactly one, several plus a rest
+            foreach (var (start, count) in new[] { (3000, 6), (3100, 8), (3200, 22) })
+            {
+                var data = Pattern(count, 5);
+                device.SetDataToUnit((short)start, data);
+                Assert.Equal(data, device.GetDataFromUnit((short)start, (short)count));
+            }
+        }
+    }
+}
