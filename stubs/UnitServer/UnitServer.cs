@@ -77,8 +77,10 @@ namespace UnitServer
                         var answer = Answer(pdu);
                         header[4] = (byte)((answer.Length + 1) >> 8);
                         header[5] = (byte)(answer.Length + 1);
-                        stream.Write(header, 0, 7);
-                        stream.Write(answer, 0, answer.Length);
+                        var frame = new byte[7 + answer.Length];
+                        header.CopyTo(frame, 0);
+                        answer.CopyTo(frame, 7);
+                        stream.Write(frame, 0, frame.Length);
                     }
                 }
                 catch (IOException) { }

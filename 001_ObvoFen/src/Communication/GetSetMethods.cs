@@ -165,10 +165,10 @@ namespace TORRELIO.Communication
 
         public static byte SetMflags(bool activeLow, bool heatSeason, int typeHeating)
         {
-            var mflags = heatSeason ? "1" : "0";
-            mflags += activeLow ? "1" : "0";
+            var mflags = "00000";
             mflags += typeHeating == 1 ? "1" : "0";
-            mflags += "00000";
+            mflags += activeLow ? "1" : "0";
+            mflags += heatSeason ? "1" : "0";
 
             return Convert.ToByte(mflags, 2);
         }

@@ -1741,10 +1741,19 @@ namespace TORRELIO.Communication
             }
             WritePacket(PrepareHidPacket.ModeSetTitle(modeIndex, name));
             _ew.WaitOne(ThreadDelay);
-            WritePacket(PrepareHidPacket.ModeSetBytes0(modeIndex, time0, temp0, time1, temp1, time2, temp2));
-            _ew.WaitOne(ThreadDelay);
-            WritePacket(PrepareHidPacket.ModeSetBytes1(modeIndex, time3, temp3, time4, temp4, time5, temp5));
-            _ew.WaitOne(ThreadDelay);
+            // 6 registers do not fit one write report: the first six points are written one by one
+            SetHeatModeTime0(modeIndex, time0);
+            SetHeatModeTemp0(modeIndex, temp0);
+            SetHeatModeTime1(modeIndex, time1);
+            SetHeatModeTemp1(modeIndex, temp1);
+            SetHeatModeTime2(modeIndex, time2);
+            SetHeatModeTemp2(modeIndex, temp2);
+            SetHeatModeTime3(modeIndex, time3);
+            SetHeatModeTemp3(modeIndex, temp3);
+            SetHeatModeTime4(modeIndex, time4);
+            SetHeatModeTemp4(modeIndex, temp4);
+            SetHeatModeTime5(modeIndex, time5);
+            SetHeatModeTemp5(modeIndex, temp5);
             WritePacket(PrepareHidPacket.ModeSetBytes2(modeIndex, time6, temp6, time7, temp7));
             _ew.WaitOne(ThreadDelay);
         }
@@ -2361,7 +2370,7 @@ namespace TORRELIO.Communication
             }
             WritePacket(PrepareHidPacket.GroupGetLastFiveModes(groupIndex));
             _ew.WaitOne(ThreadDelay);
-            var modes = _answerData[5];
+            var modes = _answerData[7];
             lock (_locker)
             {
                 _answerData = new byte[0];
@@ -2549,7 +2558,7 @@ namespace TORRELIO.Communication
             }
             WritePacket(PrepareHidPacket.GroupBeginweek(groupIndex));
             _ew.WaitOne(ThreadDelay);
-            var beginweek = _answerData[3];
+            var beginweek = _answerData[4];
             lock (_locker)
             {
                 _answerData = new byte[0];

@@ -656,7 +656,7 @@ namespace TORRELIO.Communication
             data.AddRange(GetSetMethods.SetName(name));
             data.Add(GetSetMethods.SetMflags(activeLow, heatSeason, typeHeating));
             data.Add(GetSetMethods.SetBool(isActive));
-            data.Add((byte)offset);
+            data.Add((byte)(offset * 10));
             data.Add((byte)((coolkc * 16) + kcnet));
             data.Add(255);//inactive this option in group
             data.Add(GetSetMethods.SetOutput(output, pwm));

@@ -2852,7 +2852,7 @@ namespace TORRELIO.Communication
 	        _mBmaster.ReadPacket(PrepareTcpPacket.GroupGetLastFiveModes(groupIndex));
             _ew.WaitOne(ThreadDelay);
 
-            byte lastMode = _answerData[5];
+            byte lastMode = _answerData[4];
 
 	        lock (_locker)
 	        {
@@ -3074,7 +3074,7 @@ namespace TORRELIO.Communication
 	        _mBmaster.ReadPacket(PrepareTcpPacket.GroupBeginweek(groupIndex));
             _ew.WaitOne(ThreadDelay);
 
-            byte beginWeek = _answerData[0];
+            byte beginWeek = _answerData[1];
 
 	        lock (_locker)
 	        {

@@ -194,7 +194,7 @@ namespace TORRELIO.Communication
 
         public static bool GetOnlineRoomData(byte[] b)
         {
-            return GetSetMethods.GetOnlineRoomData(b.Skip(1).Take(b.Length - 1).ToArray());
+            return GetSetMethods.GetOnlineRoomData(b);
         }
 
         public static string GetRoomTitle(byte[] b)
@@ -472,12 +472,12 @@ namespace TORRELIO.Communication
 
         public static int[] GroupGetSecondEightModes(byte[] b)
         {
-            return GetSetMethods.GetEightModes(b.Skip(30).Take(b.Length - 30).ToArray());
+            return GetSetMethods.GetEightModes(b.Skip(34).Take(b.Length - 34).ToArray());
         }
 
         public static int[] GroupGetLastFiveModes(byte[] b)
         {
-            return GetSetMethods.GetFiveModes(b.Skip(34).Take(b.Length - 34).ToArray());
+            return GetSetMethods.GetFiveModes(b.Skip(42).Take(b.Length - 42).ToArray());
         }
 
         public static bool[] GroupGetCircles(byte[] b)
