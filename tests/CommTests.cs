@@ -48,7 +48,7 @@ namespace Tests
         {
             var device = Unit.Tcp();
             // under one packet (120 bytes), exactly one, several plus a rest
-            foreach (var (start, count) in new[] { (3000, 50), (3200, 120), (3400, 300) })
+            foreach (var (start, count) in new[] { (10000, 50), (10200, 120), (10400, 300) })
             {
                 var data = Pattern(count, 3);
                 device.SetDataToUnit((short)start, data);
@@ -61,7 +61,7 @@ namespace Tests
         {
             var device = Unit.Hid();
             // under one packet (8 bytes), exactly one, several plus a rest
-            foreach (var (start, count) in new[] { (3000, 6), (3100, 8), (3200, 22) })
+            foreach (var (start, count) in new[] { (10000, 6), (10100, 8), (10200, 22) })
             {
                 var data = Pattern(count, 5);
                 device.SetDataToUnit((short)start, data);

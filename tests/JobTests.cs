@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using TORRELIO.Communication;
 using Xunit;
 
 namespace Tests
@@ -270,8 +271,8 @@ namespace Tests
             d.SetHeatGroupActiveKcnet(1, (byte)6);
             d.SetHeatGroupFirstEightModes(1, new[] { 11, 12, 13, 14, 15, 16, 17, 18 });
             d.SetHeatGroupSecondEightModes(1, new[] { 21, 22, 23, 24, 25, 26, 27, -1 });
-            d.SetHeatGroupLastFiveModes(1, new[] { 31, 32, 33, 34, 35 });
             d.SetHeatGroupBeginWeek(1, 2);
+            d.SetHeatGroupLastFiveModes(1, new[] { 31, 32, 33, 34, 35 });
             d.SetHeatGroupWindowLookup(1, 7);
             d.SetHeatGroupLowWindowTemp(1, 9);
             d.SetHeatGroupOutputLookup(1, 1);
@@ -281,6 +282,11 @@ namespace Tests
             AssertGroup(d, 1, "Ground floor", true, false, true, 1, 2.5f, 6, 7, 9, 1, 14, -2,
                 new[] { 11, 12, 13, 14, 15, 16, 17, 18 }, new[] { 21, 22, 23, 24, 25, 26, 27, -1 },
                 new[] { 31, 32, 33, 34, 35 }, 2, circles);
+            // the week start shares a register with the 21st mode, the last five modes keep it
+            d.SetHeatGroupBeginWeek(1, 5);
+            d.GetHeatGroupTitle(1);
+            Assert.Equal(new[] { 31, 32, 33, 34, 35 }, (int[])d.GetHeatGroupLastFiveModes(1));
+            Assert.Equal((byte)5, (byte)d.GetHeatGroupBeginWeek(1));
             if (transport != "tcp") return;
 
             var wholeCircles = new bool[64];
@@ -313,6 +319,230 @@ namespace Tests
             Assert.Equal(last, (int[])d.GetHeatGroupLastFiveModes(group));
             Assert.Equal(beginWeek, (byte)d.GetHeatGroupBeginWeek(group));
             Assert.Equal(circles, (bool[])d.GetHeatGroupCircles(group));
+        }
+
+        [Theory, InlineData("tcp"), InlineData("hid")]
+        public void ModulesAndGlobalSettings(string transport)
+        {
+            var d = Open(transport);
+            d.SetModuleWtr01Active(true);
+            d.SetModuleWtr01Mode(3);
+            d.SetModuleWtr01Correction(0.8f);
+            // measured by the unit: validity and heating (2030), temperature in tenths (2031)
+            Seed(d, 2030, 245, 0, 0x00, 0xE6);
+            Assert.True((bool)d.GetModuleWtr01Active());
+            Assert.Equal(3, (int)d.GetModuleWtr01Mode());
+            Assert.Equal(0.8f, (float)d.GetModuleWtr01Correction(), 3);
+            Assert.Equal(23.0f, (float)d.GetModuleWtr01Temp());
+            Assert.True((bool)d.GetModuleWtr01Validity());
+            Assert.False((bool)d.GetModuleWtr01Heating());
+            d.SetModuleWtr01Temp(19f);
+            Assert.Equal(new byte[] { 0, 19 }, (byte[])d.GetDataFromUnit((short)2031, (short)2));
+
+            Seed(d, 2228, 0x00, 0x37, 0x05, 0x00);
+            d.SetModuleKcnetStatus(2, (byte)0x21);
+            Assert.Equal((byte)0x21, (byte)d.GetModuleKcnetStatus(2));
+            Assert.Equal((byte)0x37, (byte)d.GetModuleKcnetValidation(2));
+            Assert.Equal(new byte[] { 0x05, 0x21 }, (byte[])d.GetDataFromUnit((short)2229, (short)2));
+
+            d.SetmodBlc64((byte)0x40);
+            d.SetModuleHdoState((byte)3);
+            Assert.Equal((byte)3, (byte)d.GetModuleHdoState());
+
+            // stored as n-1 (0 as 255) and read raw
+            d.SetSwitchingModules(new byte[] { 1, 0, 5, 9, 2, 3, 4, 6 });
+            Assert.Equal(new byte[] { 0, 255, 4, 8, 1, 2, 3, 5 }, (byte[])d.GetSwitchingModules());
+
+            Seed(d, 2243, 0x40, 0x00);
+            d.SetGlobalKc(false, true);
+            Assert.False((bool)d.GetGlobalHeatKc());
+            Assert.True((bool)d.GetGlobalCoolKc());
+            Assert.Equal((byte)0x40, (byte)d.GetEepromSize());
+            d.SetShowGroups(true);
+            d.SetHcOutputTypeTogether(true);
+            Assert.True((bool)d.GetShowGroups());
+            Assert.True((bool)d.GetHcOutputTypeTogether());
+            d.SetMacAddress("00:1A:2B:3C:4D:5E");
+            Assert.Equal("00:1A:2B:3C:4D:5E", (string)d.GetMacAddress());
+        }
+
+        [Theory, InlineData("tcp"), InlineData("hid")]
+        public void WebLogin(string transport)
+        {
+            var d = Open(transport);
+            d.SetWebLoginName("admin");
+            d.SetWebLoginPassword("s3cret!");
+            Assert.Equal("admin", (string)d.GetWebLoginName());
+            Assert.Equal("s3cret!", (string)d.GetWebLoginPassword());
+            d.SetWebLoginNameShiftXor("operator");
+            d.SetWebLoginPasswordShiftXor("pa55word");
+            Assert.Equal("operator", (string)d.GetWebLoginNameShiftXor());
+            Assert.Equal("pa55word", (string)d.GetWebLoginPasswordShiftXor());
+        }
+
+        [Theory, InlineData("tcp"), InlineData("hid")]
+        public void Service(string transport)
+        {
+            var d = Open(transport);
+            d.SetTemperatureProfile(true);
+            Assert.True((bool)d.GetTemperatureProfile());
+            d.SetSntpIp("10.1.20.3");
+            d.SetTimeSyncSntp("03:30");
+            Assert.Equal("010.001.020.003", (string)d.GetSntpIp());
+            Assert.Equal("03:30", (string)d.GetTimeSyncSntp());
+            if (transport != "tcp") return;
+
+            Unit.Server.Registers[64512] = 0x0C00;
+            Assert.Equal(12, (int)d.GetSavedProfileLength());
+            Unit.Server.Registers[64256] = 0x1122;
+            Unit.Server.Registers[64257] = 0x3344;
+            Assert.Equal(new byte[] { 0x11, 0x22, 0x33, 0x44 }, (byte[])d.GetSavedProfilePage((ushort)2));
+            var resets = new[] { "ResetHeating", "ResetRs", "ResetUnit", "ResetEthernet", "ResetAll" };
+            for (int i = 0; i < resets.Length; i++)
+            {
+                typeof(TcpCommDevice).GetMethod(resets[i]).Invoke(d, null);
+                Assert.Equal(1 << (i + 8), Unit.Server.Registers[65024]);
+            }
+            d.RestartUnit();
+        }
+
+        [Theory, InlineData("tcp"), InlineData("hid")]
+        public void RotorSystem(string transport)
+        {
+            var d = Open(transport);
+            // drive configuration (drive 1 at 2294-2310); the comm position is the unit's
+            Seed(d, 2309, 7, 0);
+            d.SetRsName(1, "Blind south");
+            d.SetRsActive(1, true);
+            d.SetRsCalibration(1, true);
+            d.SetRsMaxCurrent(1, "1.5");
+            d.SetRsDurCurrent(1, 300);
+            d.SetRsSevenModes(1, new[] { 1, 2, 3, 4, 5, 6, -1 });
+            d.SetRsCentral(1, true);
+            d.SetRsChinks(1, (byte)4);
+            d.SetRsIntermediate(1, (byte)2);
+            d.SetRsMaxRotationTime(1, 2.5f);
+            AssertDrive(d, 1, "Blind south", true, true, 1.5f, 300, new[] { 1, 2, 3, 4, 5, 6, -1 }, true, 4, 2, 7, 2.5f);
+            d.SetRsActive(1, 2);
+            d.GetRsName(1);
+            Assert.Equal(2, (int)d.GetRsActiveV6_5(1));
+            d.SetWholeRs(1, "Blind west", false, true, "0.8", 45, new[] { 7, 6, 5, 4, 3, 2, 1 }, false, (byte)3, (byte)5);
+            AssertDrive(d, 1, "Blind west", false, true, 0.8f, 45, new[] { 7, 6, 5, 4, 3, 2, 1 }, false, 3, 5, 7, 2.5f);
+
+            // online state of drive 2, measured by the unit (2953-2957)
+            Seed(d, 2953, 0, 242, 55, 0x37, 1, 1, 4, 9, 33, 2);
+            Assert.True((bool)d.GetOnlineRsData(2));
+            Assert.Equal((byte)242, (byte)d.GetOnlineRsDataByte(2));
+            Assert.Equal((byte)55, (byte)d.GetOnlineRsActualPos(2));
+            Assert.Equal((byte)7, (byte)d.GetOnlineRsRequiredPos(2));
+            Assert.Equal((byte)3, (byte)d.GetOnlineRsRequiredRotation(2));
+            Assert.True((bool)d.GetOnlineRsCentral(2));
+            Assert.True((bool)d.GetOnlineRsHand(2));
+            Assert.Equal((byte)4, (byte)d.GetOnlineRsHandRotation(2));
+            Assert.Equal((byte)9, (byte)d.GetOnlineRsError(2));
+            Assert.Equal((byte)33, (byte)d.GetOnlineRsHandPos(2));
+            Assert.Equal((byte)2, (byte)d.GetOnlineRsActualRotation(2));
+
+            // programs
+            d.SetWholeProgram(2, "Morning", "06:30", 80, "08:00", -1, "18:15", 20, "", 0, 1, 2, 3, 0);
+            AssertProgram(d, 2, "Morning", new[] { "06:30", "08:00", "18:15", "" }, new[] { 80, -1, 20, 0 },
+                new[] { 1, 2, 3, 0 });
+            if (transport != "tcp")
+            {
+                d.SetProgramName(3, "Evening");
+                for (int i = 0; i < 4; i++)
+                {
+                    SetSlot(d, "SetProgramTime" + i, 3, "1" + i + ":4" + i);
+                    SetSlot(d, "SetProgramRotation" + i, 3, i + 1);
+                    SetSlot(d, "SetProgramPosition" + i, 3, 10 * i + 5);
+                }
+                AssertProgram(d, 3, "Evening", new[] { "10:40", "11:41", "12:42", "13:43" }, new[] { 5, 15, 25, 35 },
+                    new[] { 1, 2, 3, 4 });
+            }
+
+            // service
+            var ids = Enumerable.Range(1, 32).Select(i => (byte)(i * 3)).ToArray();
+            d.SetRsServiceActive(true);
+            d.SetRsServiceRsCount((byte)5);
+            d.SetRsServiceIds(ids);
+            d.SetRsServiceCalTime(120);
+            d.SetRsServiceIntermediateName("Half");
+            d.SetRsServiceCentral(true);
+            d.SetRsServiceConfig(false);
+            AssertService(d, true, 5, ids, 120, "Half", true, false);
+
+            // central and the unit's calibration settings
+            Seed(d, 2942, 1, 0);
+            d.SetWholeCentral(true, 2, 9);
+            AssertCentral(d, true, 9, 2, true);
+            d.SetNumCalibrRs((byte)6);
+            d.SetmodBlc64((byte)0x21);
+            Assert.Equal((byte)6, (byte)d.GetNumCalibrRs());
+            Assert.Equal((byte)0x21, (byte)d.GetModBlc64());
+            if (transport != "tcp")
+            {
+                d.SetCentralStatus(false);
+                d.SetCentralPosition(4);
+                d.SetCentralRotation(1);
+                AssertCentral(d, false, 4, 1, true);
+                return;
+            }
+
+            d.SetWholeRs(1, "Blind east", true, false, "2.1", 60, new[] { 1, 1, 2, 2, 3, 3, 4 }, true, (byte)1, (byte)6,
+                (byte)8, 1.2f);
+            AssertDrive(d, 1, "Blind east", true, false, 2.1f, 60, new[] { 1, 1, 2, 2, 3, 3, 4 }, true, 1, 6, 8, 1.2f);
+            var otherIds = ids.Reverse().ToArray();
+            d.SetWholeRsService(false, (byte)3, otherIds, 90, "Middle", false, true);
+            AssertService(d, false, 3, otherIds, 90, "Middle", false, true);
+        }
+
+        private static void AssertDrive(dynamic d, int rs, string name, bool active, bool calibration, float current,
+            int duration, int[] modes, bool central, byte chinks, byte intermediate, byte commPosition,
+            float maxRotation)
+        {
+            Assert.Equal(name, (string)d.GetRsName(rs));
+            Assert.Equal(active, (bool)d.GetRsActive(rs));
+            Assert.Equal(calibration, (bool)d.GetRsCalibration(rs));
+            Assert.Equal(current, (float)d.GetRsMaxCurrent(rs), 3);
+            Assert.Equal(duration, (int)d.GetRsDurCurrent(rs));
+            Assert.Equal(modes, (int[])d.GetRsSevenModes(rs));
+            Assert.Equal(central, (bool)d.GetRsCentral(rs));
+            Assert.Equal(chinks, (byte)d.GetRsChinks(rs));
+            Assert.Equal(intermediate, (byte)d.GetRsIntermediate(rs));
+            Assert.Equal(commPosition, (byte)d.GetRsCommPosition(rs));
+            Assert.Equal(maxRotation, (float)d.GetRsMaxRotationTime(rs), 3);
+        }
+
+        private static void AssertProgram(dynamic d, int program, string name, string[] times, int[] positions,
+            int[] rotations)
+        {
+            Assert.Equal(name, (string)d.GetProgramName(program));
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.Equal(times[i], GetSlot(d, "GetProgramTime" + i, program));
+                Assert.Equal(positions[i], GetSlot(d, "GetProgramPosition" + i, program));
+                Assert.Equal(rotations[i], GetSlot(d, "GetProgramRotation" + i, program));
+            }
+        }
+
+        private static void AssertService(dynamic d, bool active, byte count, byte[] ids, int calTime, string name,
+            bool central, bool config)
+        {
+            Assert.Equal(active, (bool)d.GetRsServiceActive());
+            Assert.Equal(count, (byte)d.GetRsServiceRsCount());
+            Assert.Equal(ids, (byte[])d.GetRsServiceIds());
+            Assert.Equal(calTime, (int)d.GetRsServiceCalTime());
+            Assert.Equal(name, (string)d.GetRsServiceIntermediateName());
+            Assert.Equal(central, (bool)d.GetRsServiceCentral());
+            Assert.Equal(config, (bool)d.GetRsServiceConfig());
+        }
+
+        private static void AssertCentral(dynamic d, bool status, int position, int rotation, bool errComm)
+        {
+            Assert.Equal(status, (bool)d.GetCentralStatus());
+            Assert.Equal(position, (int)d.GetCentralPosition());
+            Assert.Equal(rotation, (int)d.GetCentralRotation());
+            Assert.Equal(errComm, (bool)d.GetCentralErrComm());
         }
     }
 }

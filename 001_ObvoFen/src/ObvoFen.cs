@@ -634,7 +634,7 @@ namespace TORRELIO.Communication
         }
         public static Byte[] GetRsServiceIds(Byte[] b)
         {
-            return b.Skip(2).Take(32).ToArray();
+            return b.Take(32).ToArray();
         }
         public static int GetRsServiceCalDuration(Byte[] b)
         {

@@ -3896,7 +3896,7 @@ namespace TORRELIO.Communication
             {
                 _answerData = new byte[0];
             }
-            WritePacket(PrepareHidPacket.RsServiceGetIds1());
+            WritePacket(PrepareHidPacket.RsServiceGetIds2());
             _ew.WaitOne(ThreadDelay);
             tempList.AddRange(_answerData.Skip(3));
             return ParseHidPacket.GetRsServiceIds(tempList.ToArray());
@@ -3909,20 +3909,12 @@ namespace TORRELIO.Communication
             {
                 _answerData = new byte[0];
             }
-            WritePacket(PrepareHidPacket.RsServiceSetIds0(ids.Take(12).ToArray()));
-            _ew.WaitOne(ThreadDelay);
-            lock (_locker)
+            // 6 registers do not fit one write report: 4 registers a packet
+            for (var i = 0; i < 32; i += MaxNumOfBytes)
             {
-                _answerData = new byte[0];
+                WritePacket(PrepareWritePacket((short)(2251 + i / 2), MaxNumOfBytes / 2, ids.Skip(i).Take(MaxNumOfBytes).ToArray()));
+                _ew.WaitOne(ThreadDelay);
             }
-            WritePacket(PrepareHidPacket.RsServiceSetIds1(ids.Skip(12).Take(12).ToArray()));
-            _ew.WaitOne(ThreadDelay);
-            lock (_locker)
-            {
-                _answerData = new byte[0];
-            }
-            WritePacket(PrepareHidPacket.RsServiceSetIds2(ids.Skip(24).Take(8).ToArray()));
-            _ew.WaitOne(ThreadDelay);
         }
 
         public int GetRsServiceCalTime()

@@ -508,12 +508,12 @@ namespace TORRELIO.Communication
 
         public static bool GetWtrValidity(byte[] b)
         {
-            return GetSetMethods.GetValidity(b[6]);
+            return GetSetMethods.GetValidity(b[4]);
         }
 
         public static bool GetWtrHeating(byte[] b)
         {
-            return Convert.ToBoolean(b[7]);
+            return Convert.ToBoolean(b[5]);
         }
 
 
