@@ -18,6 +18,23 @@ namespace Tests
         }
 
         [Fact]
+        public void TcpLogicAnswersReadsAndReportsNotConnectedAfterDisconnect()
+        {
+            var logic = new TcpLogic();
+            var answers = new List<byte[]>();
+            var exceptions = new List<byte>();
+            logic.OnResponseData += (id, function, values) => answers.Add(values);
+            logic.OnException += (id, function, exception) => exceptions.Add(exception);
+            Unit.Server.Registers[12000] = 0xA1B2;
+            logic.Connect("127.0.0.1", (ushort)Unit.Server.Port);
+            logic.ReadPacket(new ushort[] { 12000, 1 });
+            Assert.Equal(new byte[] { 0xA1, 0xB2 }, Assert.Single(answers));
+            logic.Disconnect();
+            logic.ReadPacket(new ushort[] { 12000, 1 });
+            Assert.Equal(new byte[] { 253 }, exceptions);
+        }
+
+        [Fact]
         public void TcpUnreachableUnitThrowsSocketExceptionAndReportsStatus()
         {
             var device = new TcpCommDevice("127.0.0.1", Unit.DeadPort());
@@ -33,6 +50,7 @@ namespace Tests
             var device = new HidCommDevice(System.IntPtr.Zero);
             var states = new List<bool>();
             device.OnStatusComm += states.Add;
+            device.CheckPortComm();
             Assert.True(device.OpenPort());
             device.CloseCommunications();
             Assert.Equal(new[] { true, false }, states);

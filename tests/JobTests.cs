@@ -172,7 +172,12 @@ namespace Tests
             AssertRoom(d, 2, "Kitchen", true, true, false, 1, 3, new byte[] { 2, 5 }, 9, 1, true, 11, 8, 13, -3, 19,
                 27, new[] { 1, 2, 3, 4, 5, 6, 7, 8 }, new[] { 9, 10, 11, 12, 13, 14, 15, -1 },
                 new[] { 17, 18, 19, 20, 21 }, 6, 4, -0.7f);
-            if (transport != "tcp") return;
+            if (transport != "tcp")
+            {
+                d.ReloadVirtualCircles(new byte[2]);
+                Assert.Throws<Exception>(() => { d.ReloadVirtualCircles(new byte[] { 0, 1 }); });
+                return;
+            }
 
             d.SetWholeCircle(5, "Bath", true, true, 1, false, 2f, (byte)1, (byte)3, -1, 0, true, 12, 6, 14, 5, 21,
                 25, new[] { 8, 7, 6, 5, 4, 3, 2, 1, 16, 15, 14, 13, 12, 11, 10, 9, 21, 20, 19, 18, 17 }, 3, -1, 1.2f);

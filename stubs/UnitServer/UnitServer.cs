@@ -6,6 +6,7 @@
 // register, high byte first; '#' starts a comment.
 using System;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -40,7 +41,7 @@ namespace UnitServer
                 var line = raw.Split('#')[0].Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
                 if (line.Length == 0) continue;
                 int reg = int.Parse(line[0]);
-                var hex = string.Concat(line, 1, line.Length - 1);
+                var hex = string.Concat(line.Skip(1));
                 for (int i = 0; i + 4 <= hex.Length; i += 4)
                     Registers[reg++] = Convert.ToUInt16(hex.Substring(i, 4), 16);
             }

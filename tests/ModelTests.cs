@@ -1,0 +1,89 @@
+using System.Collections.Generic;
+using System.Text;
+using Model;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Jobs 13 to 15: the model as the WPF app calls it.</summary>
+    public class ModelTests
+    {
+        /// <summary>Writes a circle's title and online state straight into the stand-in unit's registers.</summary>
+        private static void SeedRoom(int room, string title, int temperature, int required, bool heating, bool window,
+            bool card)
+        {
+            var name = Encoding.ASCII.GetBytes(title.PadRight(14, ' '));
+            name[13] = 0;
+            for (int i = 0; i < 7; i++)
+                Unit.Server.Registers[room * 25 + i] = (ushort)(name[2 * i] << 8 | name[2 * i + 1]);
+            int online = 2032 + room * 6;
+            Unit.Server.Registers[online] = 0x00F5;
+            Unit.Server.Registers[online + 1] = (ushort)temperature;
+            Unit.Server.Registers[online + 2] = (ushort)((heating ? 0x100 : 0) | (window ? 1 : 0));
+            Unit.Server.Registers[online + 3] = (ushort)(card ? 0x100 : 0);
+            Unit.Server.Registers[online + 5] = (ushort)required;
+        }
+
+        [Fact]
+        public void InfoRoomRefreshFillsEachRoomFromTheUnit()
+        {
+            SeedRoom(6, "Office", 224, 215, true, false, true);
+            SeedRoom(7, "Hall", 187, 200, false, true, false);
+
+            var office = new InfoRoom(6);
+            Assert.True(office.Refresh("127.0.0.1", Unit.Server.Port));
+            Assert.Equal("Office", office.Title);
+            Assert.Equal(22.4f, office.OnlineTemperature);
+            Assert.Equal(21.5f, office.RequiredTemperature);
+            Assert.True(office.IsHeating);
+            Assert.False(office.IsWindowOpen);
+            Assert.True(office.IsCardActive);
+
+            var hall = new InfoRoom(7);
+            Assert.True(hall.Refresh("127.0.0.1", Unit.Server.Port));
+            Assert.Equal("Hall", hall.Title);
+            Assert.Equal(18.7f, hall.OnlineTemperature);
+            Assert.Equal(20.0f, hall.RequiredTemperature);
+            Assert.False(hall.IsHeating);
+            Assert.True(hall.IsWindowOpen);
+            Assert.False(hall.IsCardActive);
+        }
+
+        [Fact]
+        public void RefreshReturnsFalseWhenTheUnitCannotBeReached()
+        {
+            int port = Unit.DeadPort();
+            Assert.False(new InfoRoom(0).Refresh("127.0.0.1", port));
+        }
+
+        [Fact]
+        public void UnitSettingsRefreshReadsTheCircleCount()
+        {
+            Unit.Server.Registers[1985] = 0x0905;
+            var settings = new UnitSettings();
+            Assert.True(settings.Refresh("127.0.0.1", Unit.Server.Port));
+            Assert.Equal(9, settings.NumberOfCircles);
+        }
+
+        [Fact]
+        public void UsersAreWrittenToUsersXmlAndReadBack()
+        {
+            var users = new List<User>
+            {
+                new User { Username = "anna", Password = new Password { Hash = new byte[] { 1, 2, 3, 250 }, Salt = new byte[] { 9, 8 } } },
+                new User { Username = "petr", Password = new Password { Hash = new byte[] { 77, 0, 66 }, Salt = new byte[] { 5 } } }
+            };
+            Users.SetUsers(users);
+            Assert.True(System.IO.File.Exists("users.xml"));
+
+            var read = Users.GetUsers();
+            Assert.Equal(2, read.Count);
+            for (int i = 0; i < 2; i++)
+            {
+                Assert.Equal(users[i].Username, read[i].Username);
+                Assert.Equal(users[i].Password.Hash, read[i].Password.Hash);
+                Assert.Equal(users[i].Password.Salt, read[i].Password.Salt);
+            }
+        }
+    }
+}
