@@ -56,34 +56,16 @@ namespace Tests
             Assert.Equal(new[] { true, false }, states);
         }
 
-        private static byte[] Pattern(int count, int seed)
+        // under one packet (TCP 120 bytes, HID 8), exactly one, several plus a rest
+        [Theory, InlineData("tcp", 50, 120, 300), InlineData("hid", 6, 8, 22)]
+        public void RawBlocksRoundTrip(string transport, int under, int one, int several)
         {
-            return Enumerable.Range(0, count).Select(i => (byte)(i * 7 + seed)).ToArray();
-        }
-
-        [Fact]
-        public void TcpRawBlocksRoundTrip()
-        {
-            var device = Unit.Tcp();
-            // under one packet (120 bytes), exactly one, several plus a rest
-            foreach (var (start, count) in new[] { (10000, 50), (10200, 120), (10400, 300) })
+            var device = Unit.Open(transport);
+            foreach (var (start, count) in new[] { (10000, under), (10200, one), (10400, several) })
             {
-                var data = Pattern(count, 3);
+                var data = Enumerable.Range(0, count).Select(i => (byte)(i * 7 + 3)).ToArray();
                 device.SetDataToUnit((short)start, data);
-                Assert.Equal(data, device.GetDataFromUnit((short)start, (short)count));
-            }
-        }
-
-        [Fact]
-        public void HidRawBlocksRoundTrip()
-        {
-            var device = Unit.Hid();
-            // under one packet (8 bytes), exactly one, several plus a rest
-            foreach (var (start, count) in new[] { (10000, 6), (10100, 8), (10200, 22) })
-            {
-                var data = Pattern(count, 5);
-                device.SetDataToUnit((short)start, data);
-                Assert.Equal(data, device.GetDataFromUnit((short)start, (short)count));
+                Assert.Equal(data, (byte[])device.GetDataFromUnit((short)start, (short)count));
             }
         }
     }

@@ -11,11 +11,6 @@ namespace Tests
     /// </summary>
     public class JobTests
     {
-        private static dynamic Open(string transport)
-        {
-            return transport == "tcp" ? (dynamic)Unit.Tcp() : Unit.Hid();
-        }
-
         /// <summary>Writes measured values into consecutive registers, one packet of either transport at a time.</summary>
         private static void Seed(dynamic d, int register, params byte[] data)
         {
@@ -26,7 +21,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void HeatSetback(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetHeatLowActive(true);
             d.SetHeatLowTemp(-4);
             d.SetHeatLowStartDate("24.12.2026");
@@ -53,7 +48,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void UnitConfiguration(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetUnitAddress((byte)7);
             d.SetUnitHeatSeason(true);
             d.SetUnitHeatingCircleCount((byte)12);
@@ -127,7 +122,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void OnlineRoomState(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             // room 3 at registers 2050-2055: data byte, temperature, heating/window, card/offset, manual, required
             Seed(d, 2050, 0, 245, 0x00, 0xE3, 0, 1, 1, 0, 0, 0, 0x00, 0xD2);
             d.SetOnlineHeatCircleManualTemperature(3, "23.5");
@@ -146,7 +141,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void RoomConfiguration(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetHeatCircleTitle(2, "Kitchen");
             d.SetHeatCircleFlagActive(2, true);
             d.SetHeatCircleFlagActiveLow(2, true);
@@ -221,7 +216,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void HeatingModes(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             var times = new[] { "05:30", "07:15", "", "12:00", "16:45", "19:05", "22:30", "23:59" };
             var temps = new[] { "21", "-5", "18", "22", "19", "23", "16", "" };
             d.SetHeatModeTitle(3, "Weekday");
@@ -264,7 +259,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void Groups(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             var circles = new bool[64];
             circles[0] = circles[5] = circles[17] = circles[63] = true;
             d.SetHeatGroupTitle(1, "Ground floor");
@@ -329,7 +324,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void ModulesAndGlobalSettings(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetModuleWtr01Active(true);
             d.SetModuleWtr01Mode(3);
             d.SetModuleWtr01Correction(0.8f);
@@ -374,7 +369,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void WebLogin(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetWebLoginName("admin");
             d.SetWebLoginPassword("s3cret!");
             Assert.Equal("admin", (string)d.GetWebLoginName());
@@ -388,7 +383,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void Service(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             d.SetTemperatureProfile(true);
             Assert.True((bool)d.GetTemperatureProfile());
             d.SetSntpIp("10.1.20.3");
@@ -414,7 +409,7 @@ namespace Tests
         [Theory, InlineData("tcp"), InlineData("hid")]
         public void RotorSystem(string transport)
         {
-            var d = Open(transport);
+            var d = Unit.Open(transport);
             // drive configuration (drive 1 at 2294-2310); the comm position is the unit's
             Seed(d, 2309, 7, 0);
             d.SetRsName(1, "Blind south");

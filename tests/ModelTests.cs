@@ -30,23 +30,21 @@ namespace Tests
             SeedRoom(6, "Office", 224, 215, true, false, true);
             SeedRoom(7, "Hall", 187, 200, false, true, false);
 
-            var office = new InfoRoom(6);
-            Assert.True(office.Refresh("127.0.0.1", Unit.Server.Port));
-            Assert.Equal("Office", office.Title);
-            Assert.Equal(22.4f, office.OnlineTemperature);
-            Assert.Equal(21.5f, office.RequiredTemperature);
-            Assert.True(office.IsHeating);
-            Assert.False(office.IsWindowOpen);
-            Assert.True(office.IsCardActive);
+            AssertRefreshedRoom(6, "Office", 22.4f, 21.5f, true, false, true);
+            AssertRefreshedRoom(7, "Hall", 18.7f, 20.0f, false, true, false);
+        }
 
-            var hall = new InfoRoom(7);
-            Assert.True(hall.Refresh("127.0.0.1", Unit.Server.Port));
-            Assert.Equal("Hall", hall.Title);
-            Assert.Equal(18.7f, hall.OnlineTemperature);
-            Assert.Equal(20.0f, hall.RequiredTemperature);
-            Assert.False(hall.IsHeating);
-            Assert.True(hall.IsWindowOpen);
-            Assert.False(hall.IsCardActive);
+        private static void AssertRefreshedRoom(int index, string title, float temperature, float required,
+            bool heating, bool window, bool card)
+        {
+            var room = new InfoRoom(index);
+            Assert.True(room.Refresh("127.0.0.1", Unit.Server.Port));
+            Assert.Equal(title, room.Title);
+            Assert.Equal(temperature, room.OnlineTemperature);
+            Assert.Equal(required, room.RequiredTemperature);
+            Assert.Equal(heating, room.IsHeating);
+            Assert.Equal(window, room.IsWindowOpen);
+            Assert.Equal(card, room.IsCardActive);
         }
 
         [Fact]

@@ -34,6 +34,12 @@ namespace Tests
             return device;
         }
 
+        /// <summary>A connected device of either transport, called late-bound: both have the same members.</summary>
+        public static dynamic Open(string transport)
+        {
+            return transport == "tcp" ? (dynamic)Tcp() : Hid();
+        }
+
         /// <summary>A loopback port nothing listens on.</summary>
         public static int DeadPort()
         {

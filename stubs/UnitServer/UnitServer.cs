@@ -62,8 +62,6 @@ namespace UnitServer
             });
         }
 
-        public void Stop() => _listener.Stop();
-
         private void Serve(TcpClient client)
         {
             using (client)

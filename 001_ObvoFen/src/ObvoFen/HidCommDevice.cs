@@ -3905,13 +3905,13 @@ namespace TORRELIO.Communication
 
         public void SetRsServiceIds(byte[] ids)
         {
-            lock (_locker)
-            {
-                _answerData = new byte[0];
-            }
             // 6 registers do not fit one write report: 4 registers a packet
             for (var i = 0; i < 32; i += MaxNumOfBytes)
             {
+                lock (_locker)
+                {
+                    _answerData = new byte[0];
+                }
                 WritePacket(PrepareWritePacket((short)(2251 + i / 2), MaxNumOfBytes / 2, ids.Skip(i).Take(MaxNumOfBytes).ToArray()));
                 _ew.WaitOne(ThreadDelay);
             }
