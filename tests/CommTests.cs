@@ -56,12 +56,12 @@ namespace Tests
             Assert.Equal(new[] { true, false }, states);
         }
 
-        // under one packet (TCP 120 bytes, HID 8), exactly one, several plus a rest
+        // under one packet (TCP 120 bytes, HID 8), exactly one, several plus a rest, one above register 32767
         [Theory, InlineData("tcp", 50, 120, 300), InlineData("hid", 6, 8, 22)]
         public void RawBlocksRoundTrip(string transport, int under, int one, int several)
         {
             var device = Unit.Open(transport);
-            foreach (var (start, count) in new[] { (10000, under), (10200, one), (10400, several) })
+            foreach (var (start, count) in new[] { (10000, under), (10200, one), (10400, several), (64000, under) })
             {
                 var data = Enumerable.Range(0, count).Select(i => (byte)(i * 7 + 3)).ToArray();
                 device.SetDataToUnit((short)start, data);

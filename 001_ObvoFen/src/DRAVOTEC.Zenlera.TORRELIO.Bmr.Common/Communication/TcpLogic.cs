@@ -84,7 +84,7 @@ namespace TORRELIO.Communication
         /// </summary>
         public void WritePacket(object[] request)
         {
-            ushort start = Convert.ToUInt16(request[0]);
+            ushort start = unchecked((ushort)Convert.ToInt32(request[0]));
             byte[] data = (byte[])request[1];
             int count = data.Length / 2;
             byte[] pdu = new byte[5 + count * 2];
