@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net.Sockets;
 using TORRELIO.Communication;
+using TORRELIO.Converters;
 using Xunit;
 
 namespace Tests
@@ -29,6 +30,7 @@ namespace Tests
             logic.Connect("127.0.0.1", (ushort)Unit.Server.Port);
             logic.ReadPacket(new ushort[] { 12000, 1 });
             Assert.Equal(new byte[] { 0xA1, 0xB2 }, Assert.Single(answers));
+            Assert.Equal(0xA1B2, ConvertByte.GetUInt16(answers[0][0], answers[0][1]));
             logic.Disconnect();
             logic.ReadPacket(new ushort[] { 12000, 1 });
             Assert.Equal(new byte[] { 253 }, exceptions);
@@ -50,10 +52,16 @@ namespace Tests
             var device = new HidCommDevice(System.IntPtr.Zero);
             var states = new List<bool>();
             device.OnStatusComm += states.Add;
-            device.CheckPortComm();
+            Assert.True(device.CheckPortComm());
             Assert.True(device.OpenPort());
             device.CloseCommunications();
             Assert.Equal(new[] { true, false }, states);
+
+            // a request while no device is attached fails at once, not after the reply timeout
+            var absent = new HidCommDevice(System.IntPtr.Zero);
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.ThrowsAny<System.Exception>(() => absent.GetUnitAddress());
+            Assert.True(watch.ElapsedMilliseconds < 1000);
         }
 
         // under one packet (TCP 120 bytes, HID 8), exactly one, several plus a rest, one above register 32767

@@ -136,6 +136,9 @@ namespace Tests
             Assert.True((bool)d.GetOnlineHeatCircleCard(3));
             Assert.True((bool)d.GetOnlineHeatCircleData(3));
             Assert.Equal((byte)245, (byte)d.GetOnlineHeatCircleDataByte(3));
+            d.SetOnlineHeatCircleManualTemperature(3, "-2.5");
+            d.GetOnlineHeatCircleTemperature(3);
+            Assert.Equal(-2.5f, (float)d.GetOnlineHeatCircleManualTemperature(3));
         }
 
         [Theory, InlineData("tcp"), InlineData("hid")]

@@ -28,8 +28,8 @@ namespace TORRELIO.Converters
         public static UInt16 GetUInt16(byte highOrderValue, byte lowOrderValue)
         {
             byte[] bytes = new byte[2];
-            bytes[0] = highOrderValue;
-            bytes[1] = lowOrderValue;
+            bytes[0] = lowOrderValue;
+            bytes[1] = highOrderValue;
             return BitConverter.ToUInt16(bytes, 0);
         }
 

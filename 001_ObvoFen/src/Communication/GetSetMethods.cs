@@ -90,7 +90,7 @@ namespace TORRELIO.Communication
         {
             var bytes = new byte[2];
             var t = (int)((Convert.ToSingle(temp, CultureInfo.InvariantCulture)) * 10);
-            bytes[0] = (byte)(t / 256);
+            bytes[0] = (byte)(t >> 8);
             bytes[1] = (byte)(t % 256);
 
             return bytes;

@@ -105,7 +105,7 @@ namespace TORRELIO.Communication
                 //skipped   
             }
 
-            return false;
+            return _usb.SpecifiedDevice != null;
         }
 
 
@@ -1741,19 +1741,10 @@ namespace TORRELIO.Communication
             }
             WritePacket(PrepareHidPacket.ModeSetTitle(modeIndex, name));
             _ew.WaitOne(ThreadDelay);
-            // 6 registers do not fit one write report: the first six points are written one by one
-            SetHeatModeTime0(modeIndex, time0);
-            SetHeatModeTemp0(modeIndex, temp0);
-            SetHeatModeTime1(modeIndex, time1);
-            SetHeatModeTemp1(modeIndex, temp1);
-            SetHeatModeTime2(modeIndex, time2);
-            SetHeatModeTemp2(modeIndex, temp2);
-            SetHeatModeTime3(modeIndex, time3);
-            SetHeatModeTemp3(modeIndex, temp3);
-            SetHeatModeTime4(modeIndex, time4);
-            SetHeatModeTemp4(modeIndex, temp4);
-            SetHeatModeTime5(modeIndex, time5);
-            SetHeatModeTemp5(modeIndex, temp5);
+            WritePacket(PrepareHidPacket.ModeSetBytes0(modeIndex, time0, temp0, time1, temp1, time2, temp2));
+            _ew.WaitOne(ThreadDelay);
+            WritePacket(PrepareHidPacket.ModeSetBytes1(modeIndex, time3, temp3, time4, temp4, time5, temp5));
+            _ew.WaitOne(ThreadDelay);
             WritePacket(PrepareHidPacket.ModeSetBytes2(modeIndex, time6, temp6, time7, temp7));
             _ew.WaitOne(ThreadDelay);
         }
@@ -3905,16 +3896,24 @@ namespace TORRELIO.Communication
 
         public void SetRsServiceIds(byte[] ids)
         {
-            // 6 registers do not fit one write report: 4 registers a packet
-            for (var i = 0; i < 32; i += MaxNumOfBytes)
+            lock (_locker)
             {
-                lock (_locker)
-                {
-                    _answerData = new byte[0];
-                }
-                WritePacket(PrepareWritePacket((short)(2251 + i / 2), MaxNumOfBytes / 2, ids.Skip(i).Take(MaxNumOfBytes).ToArray()));
-                _ew.WaitOne(ThreadDelay);
+                _answerData = new byte[0];
             }
+            WritePacket(PrepareHidPacket.RsServiceSetIds0(ids.Take(12).ToArray()));
+            _ew.WaitOne(ThreadDelay);
+            lock (_locker)
+            {
+                _answerData = new byte[0];
+            }
+            WritePacket(PrepareHidPacket.RsServiceSetIds1(ids.Skip(12).Take(12).ToArray()));
+            _ew.WaitOne(ThreadDelay);
+            lock (_locker)
+            {
+                _answerData = new byte[0];
+            }
+            WritePacket(PrepareHidPacket.RsServiceSetIds2(ids.Skip(24).Take(8).ToArray()));
+            _ew.WaitOne(ThreadDelay);
         }
 
         public int GetRsServiceCalTime()
@@ -4279,7 +4278,7 @@ namespace TORRELIO.Communication
             {
                 lock (_locker)
                 {
-                    Monitor.Pulse(_locker);
+                    _ew.Set();
                 }
             }
         }

@@ -46,7 +46,7 @@ namespace TORRELIO.Communication
 
         private static byte[] PrepareWritePacket(short regAddr, short regNum, byte[] data)
         {
-            byte[] packet = new byte[LengthWritePacket];
+            byte[] packet = new byte[Math.Max(LengthWritePacket, PosWriteData + data.Length)];
             packet[PosWriteFce] = FceWriteRegisters;
 
             byte[] addrReg = BitConverter.GetBytes(regAddr);
@@ -1119,7 +1119,7 @@ namespace TORRELIO.Communication
 
         public static byte[] WtrSetCorrection(float correction)
         {
-            return PrepareWritePacket(2016, 1, new byte[] { 0x00, (byte)(correction * 10) });
+            return PrepareWritePacket(2016, 1, new byte[] { 0x00, (byte)(sbyte)(correction * 10) });
         }
 
         public static byte[] WtrTemp()

@@ -855,7 +855,7 @@ namespace TORRELIO.Communication
         
         public static object[] WtrSetCorrection(float correction)
         {
-            return new object[] { 2016, new byte[2] { 0, (byte)(correction * 10) } };
+            return new object[] { 2016, new byte[2] { 0, (byte)((sbyte)(correction * 10)) } };
         }
         
         public static object[] WtrSetTemp(float temp)
