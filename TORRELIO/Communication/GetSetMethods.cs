@@ -427,9 +427,7 @@ namespace TORRELIO.Communication
 
         public static byte SetPositionAndRotation(int rotation, int position)
         {
-            var outputByte = (byte) ((byte) rotation << 4 | (byte) position);
-
-            return outputByte;
+            return (byte) (rotation << 4 | position);
         }
 
         public static byte SetGlobalKc(bool heat, bool cool)
@@ -552,8 +550,7 @@ namespace TORRELIO.Communication
             bytes[1] = b[0];
             bytes[2] = 0;
             bytes[3] = 0;
-            var port = BitConverter.ToInt32(bytes, 0);
-            return port;
+            return BitConverter.ToInt32(bytes, 0);
         }
 
         public static float GetFloatTemp(byte[] b)
@@ -562,8 +559,7 @@ namespace TORRELIO.Communication
             bytes[0] = b[1];
             bytes[1] = b[0];
             var temp = BitConverter.ToInt16(bytes, 0);
-            var floatTemp = (float)temp / 10;
-            return floatTemp;
+            return (float)temp / 10;
         }
 
         public static bool GetOnlineRoomData(byte[] b)
@@ -819,7 +815,7 @@ namespace TORRELIO.Communication
             Array.Resize(ref output, 13);
             output = output.Where(val => val != 0).ToArray();
 
-            return Encoding.ASCII.GetString(output); ;
+            return Encoding.ASCII.GetString(output);
         }
 
         public static string GetWebLoginShiftXor(byte[] b)
@@ -831,15 +827,14 @@ namespace TORRELIO.Communication
             output = MakeShiftAndXor(output);
             output = output.Where(val => val != 0).ToArray();
 
-            return Encoding.ASCII.GetString(output); ;
+            return Encoding.ASCII.GetString(output);
         }
 
         public static string GetMac(byte[] b)
         {
             var output = new byte[6];
             Array.Copy(b, 0, output, 0, 6);
-            var sValueHex = BitConverter.ToString(output).Replace("-", ":");
-            return sValueHex;
+            return BitConverter.ToString(output).Replace("-", ":");
         }
 
         public static float GetOffset(byte[] b)

@@ -40,7 +40,7 @@ namespace TORRELIO.Communication
         private byte[] _answerData = new byte[0];
         private readonly EventWaitHandle _ew;
 
-        #region IPort interface
+        #region IComm interface
 
         public event DelegateOnstatusCommHandler OnStatusComm;
         public event DelegateOnstatusTextCommHandler OnStatusTextComm;

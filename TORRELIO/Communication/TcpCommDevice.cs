@@ -1198,7 +1198,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsOnline < 3)
+                if (_numberOfTrialsOnline < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsOnline++;
                     GetWholeOnline(roomIndex);
@@ -1343,7 +1343,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 50)
             {
-                if (_numberOfTrialsCircle < 3)
+                if (_numberOfTrialsCircle < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsCircle++;
                     GetWholeCircle(roomIndex);
@@ -2119,7 +2119,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 46)
             {
-                if (_numberOfTrialsMode < 3)
+                if (_numberOfTrialsMode < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsMode++;
                     GetWholeMode(modeIndex);
@@ -2525,7 +2525,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsDateTime < 3)
+                if (_numberOfTrialsDateTime < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsDateTime++;
                     GetUnitDateTime();
@@ -2572,7 +2572,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsGroup < 3)
+                if (_numberOfTrialsGroup < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsGroup++;
                     GetWholeGroup(groupIndex);
@@ -3123,7 +3123,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsWtr < 3)
+                if (_numberOfTrialsWtr < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsWtr++;
                     GetWholeWtr();
@@ -3292,7 +3292,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsKcnet < 3)
+                if (_numberOfTrialsKcnet < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsKcnet++;
                     GetWholeKcnet(kcnetIndex);
@@ -3364,7 +3364,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsHdo < 3)
+                if (_numberOfTrialsHdo < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsHdo++;
                     GetModuleHdoState();
@@ -3422,7 +3422,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsWebLogin < 3)
+                if (_numberOfTrialsWebLogin < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsWebLogin++;
                     GetWholeWebLogin();
@@ -3548,7 +3548,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsMac < 3)
+                if (_numberOfTrialsMac < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsMac++;
                     GetMacAddress();
@@ -3597,7 +3597,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetEepromSize();
@@ -3633,7 +3633,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetGlobalHeatKc();
@@ -3665,7 +3665,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetGlobalCoolKc();
@@ -3723,7 +3723,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetShowGroups();
@@ -3781,7 +3781,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetHcOutputTypeTogether();
@@ -3842,7 +3842,7 @@ namespace TORRELIO.Communication
             _ew.WaitOne(ThreadDelay);
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis1 < 3)
+                if (_numberOfTrialsServis1 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis1++;
                     GetTemperatureProfile();
@@ -3900,7 +3900,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsRestart < 3)
+                if (_numberOfTrialsRestart < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsRestart++;
                     Thread.Sleep(100);
@@ -4052,7 +4052,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 34)
             {
-                if (_numberOfTrialsRs < 3)
+                if (_numberOfTrialsRs < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsRs++;
                     GetWholeRs(rsIndex);
@@ -4407,7 +4407,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 10 && _answerData.Length != 8)
             {
-                if (_numberOfTrialsRsOnline < 3)
+                if (_numberOfTrialsRsOnline < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsRsOnline++;
                     GetOnlineWholeRs(rsIndex);
@@ -4539,7 +4539,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 30)
             {
-                if (_numberOfTrialsProgram < 3)
+                if (_numberOfTrialsProgram < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsProgram++;
                     GetWholeProgram(programIndex);
@@ -4694,7 +4694,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 54)
             {
-                if (_numberOfTrialsRsService < 3)
+                if (_numberOfTrialsRsService < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsRsService++;
                     GetWholeRsService();
@@ -4929,7 +4929,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 4)
             {
-                if (_numberOfTrialsCentral < 3)
+                if (_numberOfTrialsCentral < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsCentral++;
                     GetWholeCentral();
@@ -5012,7 +5012,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length != 4)
             {
-                if (_numberOfTrialsRsUnit < 3)
+                if (_numberOfTrialsRsUnit < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsRsUnit++;
                     GetWholeRsUnit();
@@ -5157,7 +5157,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis2 < 3)
+                if (_numberOfTrialsServis2 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis2++;
                     GetSntpIp();
@@ -5199,7 +5199,7 @@ namespace TORRELIO.Communication
 
             if (_answerData.Length == 0)
             {
-                if (_numberOfTrialsServis2 < 3)
+                if (_numberOfTrialsServis2 < MaximumNumberOfTrials)
                 {
                     _numberOfTrialsServis2++;
                     GetTimeSyncSntp();

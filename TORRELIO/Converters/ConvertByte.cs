@@ -51,8 +51,7 @@ namespace TORRELIO.Converters
             lBytes[2] = OrderValue3;
             lBytes[1] = OrderValue2;
             lBytes[0] = OrderValue1;
-            UInt32 lTime = BitConverter.ToUInt32(lBytes, 0);
-            return lTime;
+            return BitConverter.ToUInt32(lBytes, 0);
         }
 
         public static DateTime ParseDateTimeUInt32(byte OrderValue4, byte OrderValue3, byte OrderValue2, byte OrderValue1)
@@ -74,10 +73,7 @@ namespace TORRELIO.Converters
 
             Int16 value = Convert.ToInt16(temperature);
 
-            byte[] bytes = BitConverter.GetBytes(value);
-
-
-            return bytes;
+            return BitConverter.GetBytes(value);
         }
         // Convert byte[] to float
         public static float TemperatureByteArrayToFloat(byte OrderValue2, byte OrderValue1)
@@ -91,13 +87,7 @@ namespace TORRELIO.Converters
 
             Int16 convValue = BitConverter.ToInt16(convBytes, 0);
 
-            float convTemperature = convValue / 10f;
-
-
-
-
-
-            return convTemperature;
+            return convValue / 10f;
 
         }
     }
