@@ -267,9 +267,9 @@ namespace TORRELIO.Communication
         {
             short address = startAddress;
             // zbyvajici byty po odecteni vsech nasobku
-            int tmpn = data.Length;
-            short numOfBytestemp = (short)(tmpn % MaxNumOfBytes);
-            byte[] data2 = new byte[numOfBytestemp];
+            int numOfBytes = data.Length;
+            short numOfBytestemp = (short)(numOfBytes % MaxNumOfBytes);
+            byte[] rawData = new byte[numOfBytestemp];
             int multipler;
 
             //Pokud nam vyjde 0 tak nasobek zacne o 1 dale 
@@ -283,16 +283,16 @@ namespace TORRELIO.Communication
                 multipler = 0;
             }
 
-            for (; multipler <= tmpn / MaxNumOfBytes; ++multipler)
+            for (; multipler <= numOfBytes / MaxNumOfBytes; ++multipler)
             {
-                data2 = new byte[numOfBytestemp];
-                Array.ConstrainedCopy(data, (address - startAddress), data2, 0, numOfBytestemp);
+                rawData = new byte[numOfBytestemp];
+                Array.ConstrainedCopy(data, (address - startAddress), rawData, 0, numOfBytestemp);
 
 				lock (_locker)
 				{
 					_answerData = new byte[0];
 				}
-				_mBmaster.WritePacket(new object[] { address, data2 });
+				_mBmaster.WritePacket(new object[] { address, rawData });
                 _ew.WaitOne(ThreadDelay);
                 if (_answerData[1] == 131)
                     throw new Exception("Problém při zápisu na adrese " + address + " chyba je typu " + _answerData[2]);
