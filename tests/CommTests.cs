@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 1 and 2: connect and disconnect, raw register blocks, over both transports.</summary>
+    /// <summary>Connect and disconnect, raw register blocks, over both transports.</summary>
     public class CommTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Jobs 13 to 15: the model as the WPF app calls it.</summary>
+    /// <summary>The model as the WPF app calls it.</summary>
     public class ModelTests
     {
         /// <summary>Writes a circle's title and online state straight into the stand-in unit's registers.</summary>

@@ -6,10 +6,10 @@ using Xunit;
 namespace Tests
 {
     /// <summary>
-    ///     Jobs 3 to 12 over both transports: the setters with chosen values, then the getters
+    ///     The unit's settings and states over both transports: the setters with chosen values, then the getters
     ///     (the TCP device loads a whole block at the first getter of a group, as the app calls them).
     /// </summary>
-    public class JobTests
+    public class UnitDataTests
     {
         /// <summary>Writes measured values into consecutive registers, one packet of either transport at a time.</summary>
         private static void Seed(dynamic d, int register, params byte[] data)
