@@ -43,6 +43,16 @@ namespace Tests
             Assert.Equal("23:59", (string)d.GetHeatLowEndTime());
             Assert.Equal(19, (int)d.GetHeatLowTemp());
             Assert.False((bool)d.GetHeatLowActive());
+
+            // with the connection gone each fetch fails at once, and gets all its trials again
+            d.CloseCommunications();
+            int trials = 0;
+            ((TcpLogic)d.CommInterface).OnException += (id, function, exception) => trials++;
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            Assert.Throws<Exception>(() => { d.GetHeatLowStartDate(); });
+            Assert.Throws<Exception>(() => { d.GetHeatLowStartDate(); });
+            Assert.True(watch.ElapsedMilliseconds < 1000);
+            Assert.Equal(8, trials);
         }
 
         [Theory, InlineData("tcp"), InlineData("hid")]

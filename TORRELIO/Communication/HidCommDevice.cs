@@ -181,13 +181,17 @@ namespace TORRELIO.Communication
                 }
                 WritePacket(PrepareReadPacket(actAddress, (short) (packetLength/2)));
                 _ew.WaitOne(ThreadDelay);
+                if (_answerData.Length == 0)
+                {
+                    throw new Exception("Problém při čtení na adrese " + actAddress);
+                }
                 if (_answerData[1] == 0x83)
                 {
                     throw new Exception("Problém při čtení na adrese " + actAddress + " chyba je typu " + _answerData[2]);
                 }
                
-                Array.Copy(_answerData, 3, answer, actAddress - startAddress, packetLength);
-                actAddress += packetLength;
+                Array.Copy(_answerData, 3, answer, (actAddress - startAddress) * 2, packetLength);
+                actAddress += (short)(packetLength / 2);
                 packetLength = MaxNumOfBytes; // zalezi na velikosti paketu
             }
             return answer;
@@ -197,7 +201,13 @@ namespace TORRELIO.Communication
         {
             if (isName)
             {
+                lock (_locker)
+                {
+                    _answerData = new byte[0];
+                }
                 WritePacket(PrepareWriteNamePacket(startAddress, data));
+                _ew.WaitOne(ThreadDelay);
+                return;
             }
             var actAddress = startAddress;
             var numOfBytes = data.Length;
@@ -215,19 +225,23 @@ namespace TORRELIO.Communication
             for (var i = loops; i <= (numOfBytes/MaxNumOfBytes); i++)
             {
                 var rawData = new byte[packetLength];
-                Array.ConstrainedCopy(data, actAddress - startAddress, rawData, 0, packetLength);
+                Array.ConstrainedCopy(data, (actAddress - startAddress) * 2, rawData, 0, packetLength);
                 lock (_locker)
                 {
                     _answerData = new byte[0];
                 }
                 WritePacket(PrepareWritePacket(actAddress, (short) (packetLength/2), rawData));
                 _ew.WaitOne(ThreadDelay);
+                if (_answerData.Length == 0)
+                {
+                    throw new Exception("Problém při zápisu na adrese " + actAddress);
+                }
                 if (_answerData[1] == 0x83)
                 {
                     throw new Exception("Problém při zápisu na adrese " + actAddress + " chyba je typu " + _answerData[2]);
                 }
 
-                actAddress += packetLength;
+                actAddress += (short)(packetLength / 2);
                 packetLength = MaxNumOfBytes; // zalezi na velikosti paketu
             }
         }

@@ -164,11 +164,12 @@ namespace TORRELIO.Communication
 
               for (int i = 0; i < 4; ++i)
               {
-                  if (Convert.ToInt32(splitValues[i]) < 256 && Convert.ToInt32(splitValues[i]) > -1)
+                  if (Convert.ToInt32(splitValues[i]) > 255 || Convert.ToInt32(splitValues[i]) < 0)
                   {
-                      _ipAddress = value;
+                      return;
                   }
               }
+              _ipAddress = value;
           }
         }
 
@@ -202,6 +203,7 @@ namespace TORRELIO.Communication
         /// </summary>
         private void Connection()
         {
+            if (_mBmaster != null) _mBmaster.Disconnect();
             _mBmaster = new TcpLogic();
             CommInterface = _mBmaster;
             _mBmaster.OnResponseData += MBmaster_OnResponseData;
@@ -244,12 +246,12 @@ namespace TORRELIO.Communication
 	            _mBmaster.ReadPacket(new ushort[] { (ushort)address, (ushort)(numOfBytestemp / 2) });
                 _ew.WaitOne(ThreadDelay);
 
-                if (_answerData[1] == 131)
-                    throw new Exception("Problém při čtení na adrese " + address + " chyba je typu " + _answerData[2]);
+                if (_answerData.Length == 0)
+                    throw new Exception("Problém při čtení na adrese " + address);
 
-                _answerData.CopyTo(data, address - startAddress);
+                _answerData.CopyTo(data, (address - startAddress) * 2);
 
-                address += numOfBytestemp;
+                address += (short)(numOfBytestemp / 2);
                 numOfBytestemp = MaxNumOfBytes;
             }
 
@@ -286,7 +288,7 @@ namespace TORRELIO.Communication
             for (; multipler <= numOfBytes / MaxNumOfBytes; ++multipler)
             {
                 rawData = new byte[numOfBytestemp];
-                Array.ConstrainedCopy(data, (address - startAddress), rawData, 0, numOfBytestemp);
+                Array.ConstrainedCopy(data, (address - startAddress) * 2, rawData, 0, numOfBytestemp);
 
 				lock (_locker)
 				{
@@ -294,10 +296,10 @@ namespace TORRELIO.Communication
 				}
 				_mBmaster.WritePacket(new object[] { address, rawData });
                 _ew.WaitOne(ThreadDelay);
-                if (_answerData[1] == 131)
-                    throw new Exception("Problém při zápisu na adrese " + address + " chyba je typu " + _answerData[2]);
+                if (_answerData.Length == 0)
+                    throw new Exception("Problém při zápisu na adrese " + address);
 
-                address += numOfBytestemp;
+                address += (short)(numOfBytestemp / 2);
                 numOfBytestemp = MaxNumOfBytes;
             }
         }
@@ -327,6 +329,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsLow = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -500,6 +503,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsUnitConfig = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -1205,6 +1209,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsOnline = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -1350,6 +1355,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsCircle = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -2126,6 +2132,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsMode = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -2532,6 +2539,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsDateTime = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -2579,6 +2587,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsGroup = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3131,6 +3140,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsWtr = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3299,6 +3309,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsKcnet = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3371,6 +3382,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsHdo = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3429,6 +3441,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsWebLogin = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3555,6 +3568,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsMac = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3604,6 +3618,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3640,6 +3655,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3672,6 +3688,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3730,6 +3747,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3788,6 +3806,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3849,6 +3868,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis1 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -3908,6 +3928,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsRestart = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -4059,6 +4080,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsRs = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -4414,6 +4436,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsRsOnline = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -4546,6 +4569,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsProgram = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -4701,6 +4725,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsRsService = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -4936,6 +4961,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsCentral = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -5019,6 +5045,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsRsUnit = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -5164,6 +5191,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis2 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -5206,6 +5234,7 @@ namespace TORRELIO.Communication
                 }
                 else
                 {
+                    _numberOfTrialsServis2 = 0;
                     throw new Exception("Překročen maximální počet pokusů o získání dat.");
                 }
             }
@@ -5240,6 +5269,7 @@ namespace TORRELIO.Communication
                     numberOfTrials++;
                     return false;
                 }
+                numberOfTrials = 0;
                 throw new Exception("Překročen maximální počet pokusů o získání dat.");
             }
             numberOfTrials = 0;
@@ -5318,6 +5348,10 @@ namespace TORRELIO.Communication
                     break;
             }
             Console.WriteLine(exc);
+            lock (_locker)
+            {
+                if (_ew != null) _ew.Set();
+            }
         }
     }
 }

@@ -51,6 +51,7 @@ namespace TORRELIO.Communication
             }
             catch (SocketException)
             {
+                _client.Close();
                 _client = null;
                 RaiseException(0, 0, ExcConnect);
                 throw;
@@ -119,8 +120,13 @@ namespace TORRELIO.Communication
             try
             {
                 _stream.Write(frame, 0, frame.Length);
-                byte[] header = Receive(7);
-                answer = Receive(((header[4] << 8) | header[5]) - 1);
+                byte[] header;
+                do
+                {
+                    // odpoved na drivejsi, uz propadlou zadost se zahodi
+                    header = Receive(7);
+                    answer = Receive(((header[4] << 8) | header[5]) - 1);
+                } while (((header[0] << 8) | header[1]) != id);
             }
             catch (IOException e)
             {
